@@ -88,7 +88,7 @@ public static class Program
         return ekran;
     }
 
-    // An enemy of this scene with its health (its bar where the health is private), or gone.
+    // An enemy of this scene with its health (its bar where the health is private) and x, or gone.
     static string Dusman(string ad, MonoBehaviour dusman, Func<float> can) =>
-        !dusman ? "" : $" {ad} " + (dusman.gameObject.activeSelf ? can().ToString("0") : "gone");
+        !dusman ? "" : $" {ad} " + (dusman.gameObject.activeSelf ? $"{can():0} at {dusman.transform.position.x:0.0}" : "gone");
 }

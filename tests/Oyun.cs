@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -30,5 +31,21 @@ static class Oyun
     public static int Sahne => SceneManager.GetActiveScene().buildIndex;
     public static float Karartma => FadeControl.fadeControl.fadeImage.color.a;
 
-    public static void Git(float x, float y) => Oyuncu.transform.position = new Vector3(x, y, 0);
+    public static void Tut(KeyCode tus, float saniye)
+    {
+        Input.Hold(tus);
+        Engine.Run(saniye);
+        Input.Release();
+    }
+
+    /// <summary>Puts the player on the ground at x, as the host's part places objects.</summary>
+    public static void Git(float x, float y)
+    {
+        Oyuncu.transform.position = new Vector3(x, y, 0);
+        Engine.Run(0.1f);
+    }
+
+    public static Vector2 Hiz => Oyuncu.rb.velocity;
+    public static int Kalp => System.Array.FindIndex(Gm.hearts, h => h.activeSelf);
+    public static int UcanOk => ArrowPool.arrowPool.arrows.Count(o => o.activeSelf);
 }
