@@ -189,20 +189,20 @@ public static class Sahneler
         Can(98, -5);
 
         var deer = Dusman("EnemyDeer", 25, -5, 10, 10, 1.5f, 2, 20, 30, out var yol).AddComponent<EnemyDeer>();
-        (deer.pozisyonlar, deer.speed, deer.beklemeSuresi, deer.boxCollider) = (yol, 2, 1, deer.GetComponent<BoxCollider2D>());
+        (deer.pozisyonlar, deer.speed, deer.beklemeSuresi) = (yol, 2, 1);
         deer.healthSlider = Kanvas(deer.gameObject, 30, out deer.enemyCanvas);
 
         var boar = Dusman("EnemyBoar", 72, -5.1f, 8, 12, 1.6f, 1.8f, 65, 80, out yol).AddComponent<EnemyBoar>();
-        (boar.pozisyonlar, boar.speed, boar.beklemeSuresi, boar.boxCollider) = (yol, 3, 1, boar.GetComponent<BoxCollider2D>());
+        (boar.pozisyonlar, boar.speed, boar.beklemeSuresi) = (yol, 3, 1);
         boar.healthSlider = Kanvas(boar.gameObject, 48, out boar.enemyCanvas);
 
         var wolf = Dusman("EnemyWolf", 119, -5, 9, 8, 1.8f, 2, 112, 126, out yol).AddComponent<EnemyWolf>();
-        (wolf.pozisyonlar, wolf.speed, wolf.beklemeSuresi, wolf.boxCollider) = (yol, 3, 1, wolf.GetComponent<BoxCollider2D>());
+        (wolf.pozisyonlar, wolf.speed, wolf.beklemeSuresi) = (yol, 3, 1);
         wolf.healthSlider = Kanvas(wolf.gameObject, 30, out wolf.enemyCanvas);
 
         // The bear's bar is GameManager's bearHealthSlider.
         var bear = Dusman("EnemyBear", 155, -4.8f, 16, 16, 2.4f, 2.4f, 145, 165, out yol).AddComponent<EnemyBear>();
-        (bear.pozisyonlar, bear.speed, bear.beklemeSuresi, bear.boxCollider) = (yol, 4, 3, bear.GetComponent<BoxCollider2D>());
+        (bear.pozisyonlar, bear.speed, bear.beklemeSuresi) = (yol, 4, 3);
 
         Portal("portal", 172, -5);
     }
@@ -223,12 +223,12 @@ public static class Sahneler
         ghost.healthSlider = Kanvas(ghost.gameObject, 20, out ghost.enemyCanvas);
 
         var skeleton = Dusman("EnemySkeleton", 79, -19, 3, 2.8f, 1.2f, 2, 70, 88, out yol).AddComponent<EnemySkeleton>();
-        (skeleton.pozisyonlar, skeleton.speed, skeleton.beklemeSuresi, skeleton.boxCollider) = (yol, 2, 1, skeleton.GetComponent<BoxCollider2D>());
+        (skeleton.pozisyonlar, skeleton.speed, skeleton.beklemeSuresi) = (yol, 2, 1);
         skeleton.attackCollider = SaldiriAlani(skeleton.gameObject, "EnemySkeletonAttackCollider", 3, 2.8f);
         skeleton.healthSlider = Kanvas(skeleton.gameObject, 30, out skeleton.enemyCanvas);
 
         var troll = Dusman("EnemyTroll", 115, -35, 3.3f, 4.2f, 1.6f, 2.4f, 105, 125, out yol).AddComponent<EnemyTroll>();
-        (troll.pozisyonlar, troll.speed, troll.beklemeSuresi, troll.boxCollider) = (yol, 2, 1, troll.GetComponent<BoxCollider2D>());
+        (troll.pozisyonlar, troll.speed, troll.beklemeSuresi) = (yol, 2, 1);
         troll.attackCollider = SaldiriAlani(troll.gameObject, "EnemyTrollAttackCollider", 3.3f, 4.2f);
         troll.healthSlider = Kanvas(troll.gameObject, 40, out troll.enemyCanvas);
 
