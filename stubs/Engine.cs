@@ -68,10 +68,10 @@ namespace UnityEngine
             while (fixedTime + FixedStep <= Time.now + 1e-6)
             {
                 fixedTime += FixedStep;
-                foreach (var b in Behaviours()) if (b.enabled && b.gameObject.activeInHierarchy) Send(b, "FixedUpdate");
+                Broadcast("FixedUpdate");
                 Physics2D.Step(FixedStep);
             }
-            foreach (var b in Behaviours()) if (b.enabled && b.gameObject.activeInHierarchy) Send(b, "Update");
+            Broadcast("Update");
             foreach (var c in coroutines.ToList())
             {
                 if (!c.stopped && frame > c.frame && Time.now + 1e-6 >= c.until) Resume(c);
@@ -100,6 +100,12 @@ namespace UnityEngine
             try { builders[buildIndex](); }
             finally { building = false; }
             foreach (var o in objects.ToList()) Wake(o);
+        }
+
+        // To every enabled behaviour of an active object.
+        static void Broadcast(string message)
+        {
+            foreach (var b in Behaviours()) if (b.enabled && b.gameObject.activeInHierarchy) Send(b, message);
         }
 
         static List<Behaviour> Behaviours() => objects.SelectMany(o => o.components.OfType<Behaviour>()).ToList();
