@@ -21,6 +21,8 @@ public class ArrowPool : MonoBehaviour
             {
                 arrows[i].SetActive(true);
                 arrows[i].transform.position = olusmaNoktasi.transform.position;
+                // A reused arrow keeps no speed from its last shot.
+                arrows[i].GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
                 if (parent.localScale.x > 0)
                 {

@@ -70,6 +70,8 @@ public class EnemyBear : MonoBehaviour
             portalkontrol = 1;
             speed = 0;
             CanAzalt(0);
+            // Dead, it neither chases nor patrols; speed alone does not stop the chase.
+            return;
         }
 
 

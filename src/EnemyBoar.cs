@@ -74,6 +74,8 @@ public class EnemyBoar : MonoBehaviour
             speed = 0;
 
             CanAzalt(0);
+            // Dead, it neither chases nor patrols; speed alone does not stop the chase.
+            return;
         }
 
         // The chase zone reaches 3 units past each end of the patrol route, for players below y

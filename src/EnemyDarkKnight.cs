@@ -48,6 +48,8 @@ public class EnemyDarkKnight : MonoBehaviour
             portalkontrol = 1;
             speed = 0f;
             CanAzalt(0);
+            // Dead, it no longer chases; the phase speed below would undo speed 0.
+            return;
         }
         // Until the pray clip finishes one play (normalizedTime below 1), the knight stands still
         // and skips chasing.

@@ -46,6 +46,8 @@ public class EnemyDeer : MonoBehaviour
         {
             speed = 0f;
             CanAzalt(0);
+            // Dead, it neither chases nor patrols; speed alone does not stop the chase.
+            return;
         }
         // The chase zone reaches 3 units past waypoints 0 and 1, but only while the player is
         // below y -2.7. At least two waypoints are required.

@@ -44,6 +44,8 @@ public class EnemyGhost : MonoBehaviour
         {
             speed = 0f;
             CanAzalt(0);
+            // Dead, it neither chases nor patrols; speed alone does not stop the chase.
+            return;
         }
         // The chase zone has no margin and no height check. At least two waypoints are required.
         if(player.position.x > pozisyonlar[0].position.x && player.position.x < pozisyonlar[1].position.x)

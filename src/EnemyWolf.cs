@@ -40,6 +40,8 @@ public class EnemyWolf : MonoBehaviour
         {
             speed = 0f;
             CanAzalt(0);
+            // Dead, it neither chases nor patrols; speed alone does not stop the chase.
+            return;
         }
         // The chase zone is 3 units past waypoints 0 and 1, with the player below y -1. Needs at
         // least two waypoints.

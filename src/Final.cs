@@ -34,7 +34,7 @@ public class Final : MonoBehaviour
         while (cmevcutOpaklik < 1)
         {
             cmevcutOpaklik += opaklikHiz * Time.deltaTime;
-            cenneteYazi.color = new Color(tebriklerYazi.color.r, tebriklerYazi.color.g, tebriklerYazi.color.b, cmevcutOpaklik);
+            cenneteYazi.color = new Color(cenneteYazi.color.r, cenneteYazi.color.g, cenneteYazi.color.b, cmevcutOpaklik);
             yield return null;
         }
     }

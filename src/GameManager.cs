@@ -219,6 +219,8 @@ public class GameManager : MonoBehaviour
             if (hsControl == 1)
             {
                 bearHealthSlider.gameObject.SetActive(true);
+                // The bar may still show a bear from before a restart or respawn.
+                bearHealthSlider.value = EnemyBear.enemyBear.health;
                 level1Muzik.Pause();
 
                 level1bossMuzik.Play();
@@ -241,6 +243,7 @@ public class GameManager : MonoBehaviour
             if (hsControl == 1)
             {
                 darkKnightHealthSlider.gameObject.SetActive(true);
+                darkKnightHealthSlider.value = EnemyDarkKnight.enemyDarkKnight.health;
                 level2Muzik.Pause();
                 // A disabled AudioSource does not play, so it is enabled before Play.
                 level2bossMuzik.enabled=true;
@@ -253,9 +256,8 @@ public class GameManager : MonoBehaviour
             {
                 darkKnightHealthSlider.gameObject.SetActive(false);
 
-                // Destroy here removes only the Slider components; their GameObjects remain.
-                Destroy(bearHealthSlider);
-                Destroy(darkKnightHealthSlider);
+                // Both bars are hidden, not destroyed: a restart from level 1 uses them again.
+                bearHealthSlider.gameObject.SetActive(false);
 
                 level2bossMuzik.Pause();
                 return;
@@ -317,6 +319,8 @@ public class GameManager : MonoBehaviour
             SceneManager.LoadSceneAsync(1);
             health = 100;
             healthSlider.value = health;
+            // The final scene hid the bar.
+            healthSlider.gameObject.SetActive(true);
             // A zero hit redraws the hearts for full health without playing the damage sound.
             CanAzalt(0);
             bearHealthSlider.gameObject.SetActive(false);

@@ -23,6 +23,8 @@ public class Menu : MonoBehaviour
             // scene swap.
             FadeControl.fadeControl.Matlastir();
             StartCoroutine(SahneGecMenu());
+            // Later presses are ignored; the coroutines go on while the script is disabled.
+            enabled = false;
         }    
     }
     IEnumerator SahneGecMenu() //SAHNE GEÇİŞİ İÇİN

@@ -121,7 +121,7 @@ public class PlayerControl : MonoBehaviour
         else if (yonKontrolSayaci != 3 && SceneManager.GetActiveScene().buildIndex == 1 && playerControl.transform.position.x >= 135.5)
             yonKontrolSayaci = 3;
         //KİREKANADI2
-        else if (SceneManager.GetActiveScene().buildIndex == 2 && yonKontrolSayaci != 4)
+        else if (SceneManager.GetActiveScene().buildIndex == 2 && yonKontrolSayaci != 4 && playerControl.transform.position.x < 134.31)
             yonKontrolSayaci = 4;
         //BONUS SAHNE
         else if (SceneManager.GetActiveScene().buildIndex == 2 && yonKontrolSayaci != 5 && playerControl.transform.position.x >= 134.31 && playerControl.transform.position.y <= -40.49)

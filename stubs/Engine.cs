@@ -112,7 +112,7 @@ namespace UnityEngine
 
         static bool Within(Component c, GameObject root)
         {
-            for (var t = c.transform; !(t is null); t = t.parent) if (t == root.transform) return true;
+            for (var t = c.holder.transform; !(t is null); t = t.parent) if (t == root.transform) return true;
             return false;
         }
 
@@ -138,7 +138,7 @@ namespace UnityEngine
         static void Kill(GameObject o)
         {
             foreach (var child in o.transform.children.ToList()) Kill(child.gameObject);
-            foreach (var c in coroutines) if (c.owner.gameObject == o) c.stopped = true;
+            foreach (var c in coroutines) if (c.owner.holder == o) c.stopped = true;
             foreach (var c in o.components) c.destroyed = true;
             o.destroyed = true;
             objects.Remove(o);

@@ -55,7 +55,7 @@ namespace UnityEngine
         }
 
         public bool activeSelf => active;
-        public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.holder.activeInHierarchy);
 
         public void SetActive(bool value)
         {
@@ -74,7 +74,13 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject { get; internal set; }
+        internal GameObject holder;
+        // A destroyed component throws when it is used again.
+        public GameObject gameObject
+        {
+            get => destroyed ? throw new InvalidOperationException($"The {GetType().Name} has been destroyed but is still used.") : holder;
+            internal set => holder = value;
+        }
         internal bool awoken, started;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();

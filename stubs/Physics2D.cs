@@ -122,8 +122,8 @@ namespace UnityEngine
         // Each object's behaviours get the other's collider.
         static void Tell((Collider2D a, Collider2D b) pair, string message)
         {
-            Send(pair.a.gameObject, message, pair.b);
-            Send(pair.b.gameObject, message, pair.a);
+            Send(pair.a.holder, message, pair.b);
+            Send(pair.b.holder, message, pair.a);
         }
 
         static void Send(GameObject o, string message, Collider2D other)

@@ -187,6 +187,12 @@ public class Level1Testleri
         Assert.False(ayi.gameObject.activeSelf);
         Assert.False(Oyun.Gm.bearHealthSlider.IsActive());
         Assert.False(Oyun.Gm.level1bossMuzik.isPlaying);
+
+        // After a restart the new bear's bar shows its full health.
+        Oyun.Gm.MenuButonKontrol(1);
+        Engine.Run(0.1f);
+        Oyun.Git(140, -5);
+        Assert.Equal(100, Oyun.Gm.bearHealthSlider.value);
     }
 
     [Fact]

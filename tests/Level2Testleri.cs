@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -94,6 +93,9 @@ public class Level2Testleri
         Oyun.Gm.level2Muzik.Play();
         Oyun.Git(139.2f, -44);
         Assert.True(Oyun.Gm.darkKnightHealthSlider.IsActive());
+        Assert.Equal(5, Oyun.Oyuncu.yonKontrolSayaci);
+        Engine.Frame(1 / 60f);
+        Assert.Equal(5, Oyun.Oyuncu.yonKontrolSayaci);
         Assert.True(Oyun.Gm.level2bossMuzik.isPlaying && !Oyun.Gm.level2Muzik.isPlaying);
 
         Sovalye.health = 45;
@@ -132,6 +134,11 @@ public class Level2Testleri
         Assert.Equal(3, Oyun.Sahne);
         Engine.Run(1.1f);
         Assert.Equal(0, Oyun.Karartma);
+
+        // A restart from the final scene shows the health bar again.
+        Oyun.Gm.MenuButonKontrol(1);
+        Engine.Frame(1 / 60f);
+        Assert.True(Oyun.Gm.healthSlider.IsActive());
     }
 
     [Fact]
@@ -220,8 +227,15 @@ public class Level2Testleri
         gm.HealthSliderControl(0);
         Engine.Frame(1 / 60f);
         Assert.False(sovalyeBari.activeSelf || gm.level2bossMuzik.isPlaying);
-        Assert.Null(ayiBari.GetComponent<Slider>());
-        Assert.Null(sovalyeBari.GetComponent<Slider>());
+
+        // After the knight's death a restart from the menu still works, and the bear's bar shows.
+        Oyun.Bas(KeyCode.Escape);
+        gm.MenuButonKontrol(1);
+        Engine.Run(0.1f);
+        Oyun.Git(140, -5);
+        Assert.Equal((1, 1f), (Oyun.Sahne, Time.timeScale));
+        Assert.False(gm.menuPanel.activeSelf);
+        Assert.True(gm.bearHealthSlider.IsActive());
     }
 
     [Fact]

@@ -14,7 +14,11 @@ public class MenuTestleri
         Assert.NotNull(GameObject.Find("enterText"));
 
         Oyun.Bas(KeyCode.Return);
-        Engine.Run(1.5f);
+        Engine.Run(0.2f);
+        Oyun.Bas(KeyCode.Return);
+        Engine.Run(0.3f);
+        Assert.InRange(Oyun.Karartma, 0.5f, 0.6f);
+        Engine.Run(1);
         Assert.Equal(1, Oyun.Karartma);
         Assert.Equal(0, Oyun.Sahne);
         Engine.Run(1.5f);
