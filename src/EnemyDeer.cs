@@ -117,9 +117,9 @@ public class EnemyDeer : MonoBehaviour
             GameManager.gameManager.CanAzalt(10);
         }
     }
-    private void OnTriggerExit2D(Collider2D other1)
+    private void OnTriggerExit2D(Collider2D other)
     {
-        if (other1.CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             animator.SetBool("saldiriyorMu", false);
         }

@@ -116,9 +116,9 @@ public class EnemyWolf : MonoBehaviour
             }
         }
     }
-    private void OnTriggerExit2D(Collider2D other1)
+    private void OnTriggerExit2D(Collider2D other)
     {
-        if (other1.CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             animator.SetBool("saldiriyorMu", false);
         }

@@ -439,18 +439,18 @@ public class PlayerControl : MonoBehaviour
     /// <summary>
     /// Each attacker's attack animation flag is cleared when the player leaves its attack area.
     /// </summary>
-    private void OnTriggerExit2D(Collider2D other1)
+    private void OnTriggerExit2D(Collider2D other)
     {
-        if (other1.CompareTag("EnemySkeletonAttackCollider"))
+        if (other.CompareTag("EnemySkeletonAttackCollider"))
         {
             EnemySkeleton.enemySkeleton.animator.SetBool("saldiriyorMu", false);
         }
-        if(other1.CompareTag("EnemyTrollAttackCollider"))
+        if(other.CompareTag("EnemyTrollAttackCollider"))
         {
             EnemyTroll.enemyTroll.animator.SetBool("saldiriyorMu", false);
         }
 
-        if (other1.CompareTag("EnemyDarkKnightAttackCollider"))
+        if (other.CompareTag("EnemyDarkKnightAttackCollider"))
         {
             EnemyDarkKnight.enemyDarkKnight.animator.SetBool("saldiriyorMu", false);
         }
