@@ -93,7 +93,7 @@ public class GameManager : MonoBehaviour
             healthSlider.value = health;
 
 
-            TumKalpleriKapat2();
+            TumKalpleriKapat();
             // hearts[0] marks health above 50 and hearts[1] marks 1 to 50. hearts[2], set in
             // CanAzalt, marks zero or below.
             if (health > 50 && health <= 100)
@@ -110,7 +110,7 @@ public class GameManager : MonoBehaviour
             health = 100;
             healthSlider.value = health;
 
-            TumKalpleriKapat2();
+            TumKalpleriKapat();
             if (health > 50 && health <= 100)
             {
                 hearts[0].SetActive(true);
@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour
         aksiyon?.Invoke();
     }
 
-    public void TumKalpleriKapat2()
+    public void TumKalpleriKapat()
     {
         foreach (GameObject item in hearts)
         {
@@ -155,17 +155,6 @@ public class GameManager : MonoBehaviour
     }
     public void CanAzalt(float DarbeGucu)
     {
-
-        void TumKalpleriKapat()
-        {
-            foreach (GameObject item in hearts)
-            {
-                item.SetActive(false);
-
-
-            }
-
-        }
 
         // Hits within disardanHasarBeklemeSuresi of the last accepted hit are ignored, and an
         // ignored hit does not extend that window.

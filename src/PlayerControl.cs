@@ -107,7 +107,7 @@ public class PlayerControl : MonoBehaviour
                 GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static; 
 
                 GameManager.gameManager.healthSlider.gameObject.SetActive(false);
-                GameManager.gameManager.TumKalpleriKapat2(); //KALPLERİ SAHNELERE GÖRE KAPATMAK İÇİN
+                GameManager.gameManager.TumKalpleriKapat(); //KALPLERİ SAHNELERE GÖRE KAPATMAK İÇİN
                 SahneGec();
             }
         }

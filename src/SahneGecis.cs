@@ -85,7 +85,7 @@ public class SahneGecis : MonoBehaviour
     {
         // Hearts and health bar are hidden before the wait, so they are already gone while the
         // fade runs.
-        GameManager.gameManager.TumKalpleriKapat2();
+        GameManager.gameManager.TumKalpleriKapat();
         GameManager.gameManager.healthSlider.gameObject.SetActive(false);
         yield return new WaitForSeconds(3f);
         SceneManager.LoadSceneAsync(3);
