@@ -32,7 +32,7 @@ public class FadeControl : MonoBehaviour
     /// <summary>
     /// After a death no Matlastir came first, so the fade starts from black.
     /// </summary>
-    public void Seffaflastir2()
+    public void SiyahtanSeffaflastir()
     {
         mevcutOpaklik = 1;
         Seffaflastir();

@@ -359,7 +359,7 @@ public class PlayerControl : MonoBehaviour
         // from the current scene.
         SceneManager.LoadScene(1); //KİREKANADI1E GERİ DÖNDÜRÜR
         GameManager.gameManager.MuzikKontrol();
-        FadeControl.fadeControl.Seffaflastir2();
+        FadeControl.fadeControl.SiyahtanSeffaflastir();
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
